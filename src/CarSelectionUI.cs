@@ -176,7 +176,7 @@ public class CarSelectionUI : MonoBehaviour {
 
 			// The pickup rule runs after the switch. It can unlock the car or replace the label
 			// set above.
-			if (selectedCar.unlockingPickup != PickupSpawned.PickupTypes.None) {
+			if (selectedCar.unlockingPickup != ZeroCarExtension.PickupGroupType.NULL) {
 				ZeroCarExtension.PickupGroup p = GameRoot.Game.ZeroCar.GetPickupByType(selectedCar.unlockingPickup);
 				if (p != null && p.progress >= p.total) {
 					setup.DoUnlock();

@@ -38,7 +38,7 @@ namespace SmartLocalization {
 		/// <summary>An empty or unknown code keeps the language loaded.</summary>
 		public void ChangeLanguage(string languageCode) {
 			if (string.IsNullOrEmpty(languageCode) || !File.Exists(FilePath(languageCode))) return;
-			texts = File.ReadAllLines(FilePath(languageCode)).Where(line => line.Contains('=')).Select(line => line.Split('=', 2)).ToDictionary(pair => pair[0].Trim(), pair => pair[1].Trim());
+			texts = File.ReadAllLines(FilePath(languageCode)).Where(line => line.Contains('=')).Select(line => line.Split('=', 2)).ToDictionary(pair => pair[0].Trim(), pair => pair[1]);
 			LoadedLanguage = languageCode;
 		}
 

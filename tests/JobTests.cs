@@ -218,7 +218,7 @@ public class JobTests {
 		for (int play = 1; play <= 2; play++) {
 			Run("send GameRoot EnterMissionArea World/Chunk/TimeTrial", "click Hud/Missions/StartPanel/start");
 			Assert.True(Shown("Hud/Missions/TimeTrialHud") && !Shown("Hud/Missions/FreeRoam"));
-			Run("wait 2", "send World/Chunk/TimeTrial CheckpointReached", "send World/Chunk/TimeTrial CheckpointReached", "send World/Chunk/TimeTrial CheckpointReached");
+			Run("wait " + play, "send World/Chunk/TimeTrial CheckpointReached", "send World/Chunk/TimeTrial CheckpointReached", "send World/Chunk/TimeTrial CheckpointReached");
 			Assert.True(Shown("Hud/Missions/FreeRoam") && !Shown("Hud/Missions/TimeTrialHud"));
 			Assert.Equal("1,000", Text("GameRoot/rewardUI/amountLabel"));
 			Assert.Equal(1000 * play, Zero.money);
@@ -226,7 +226,7 @@ public class JobTests {
 		Assert.Equal(1, GameRoot.Game.Missions.totalMissionsComplete);
 		Assert.Equal(2000, GameRoot.Players.selectedPlayer.xp);
 		Run("send GameRoot EnterMissionArea World/Chunk/TimeTrial");
-		Assert.StartsWith("00 : 02", Text("Hud/Missions/StartPanel/missionBest"));
+		Assert.StartsWith("00 : 01", Text("Hud/Missions/StartPanel/missionBest"));
 	}
 
 	[Fact]

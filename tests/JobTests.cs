@@ -133,7 +133,9 @@ public class JobTests {
 		Assert.False(Shown("Hud/Garage"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Classic1_paintType"));
 		Assert.Equal(height, cam.position.y, 3);
-		Run("send GameRoot EnterGarage Hud/Garage", "toggle Hud/Garage/Chrome", "click Hud/Garage/exit");
+		Run("slide Hud/Garage/picker/hue 0", "send GameRoot EnterGarage Hud/Garage");
+		Assert.Equal(0.5f, Find("Hud/Garage/picker/hue").GetComponent<Slider>().value);
+		Run("toggle Hud/Garage/Chrome", "click Hud/Garage/exit");
 		Assert.Equal(PlayerData.PaintType.Gloss, GameRoot.Player.carPaint.type);
 		Assert.False(GameRoot.Game.controlsLocked);
 	}

@@ -152,7 +152,7 @@ namespace UnityEngine {
 			foreach (KeyValuePair<Object, Object> pair in map) {
 				for (Type t = pair.Key.GetType(); t != typeof(Object); t = t.BaseType) {
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-						if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || !f.IsPublic && !(t.Namespace ?? "").StartsWith("UnityEngine")) continue;
+						if (f.IsDefined(typeof(NonSerializedAttribute)) || !f.IsPublic && !(t.Namespace ?? "").StartsWith("UnityEngine")) continue;
 						f.SetValue(pair.Value, Remap(f.GetValue(pair.Key), map));
 					}
 				}

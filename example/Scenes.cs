@@ -6,7 +6,6 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 public static class Scenes {
 	public static void Register() {

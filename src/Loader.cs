@@ -85,6 +85,7 @@ public class Loader : MonoBehaviour
 
 	System.Collections.IEnumerator LoadLevelLater(int levelIdx, bool additive)
 	{
+		isLoading = true;
 		progressSlider.gameObject.SetActive(false);
 		// WaitForSeconds uses scaled time, so timeScale 0 from a pause would stall the wait.
 		Time.timeScale = 1;

@@ -45,6 +45,9 @@ public class MissionManager : GameplayExtension {
 		completedBefore = activeMission.data.complete;
 		activeMission.StartMission ();
 
+		// Hides the start panel while the mission runs.
+		if (onCantPlayMission != null)
+			onCantPlayMission (activeMission);
 		if (onMissionStarted != null)
 			onMissionStarted (activeMission);
 	}

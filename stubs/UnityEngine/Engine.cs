@@ -182,7 +182,9 @@ namespace UnityEngine {
 			return copy;
 		}
 
+		// As in the engine, a behaviour on an inactive object starts none.
 		internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body) {
+			if (!owner.gameObject.activeInHierarchy) { Debug.LogError("Engine > can't start a coroutine on inactive " + owner.gameObject.name); return; }
 			Routine r = new Routine { owner = owner, body = body };
 			if (Advance(r)) routines.Add(r);
 		}

@@ -89,6 +89,8 @@ public static class Scenes {
 		Transform menu = new GameObject ("Menu").transform;
 		CarSelectionUI cars = Add<CarSelectionUI> (menu, "CarSelection");
 		cars.carClassLabels = Enum.GetNames (typeof(PlayerData.CarClass)).Select (carClass => Child (cars.transform, carClass)).ToArray ();
+		cars.unlockButton = Add<Button> (cars.transform, "unlockButton");
+		cars.priceLabel = Add<Text> (cars.unlockButton.transform, "priceLabel");
 		Fill (cars);
 		cars.playButton.onClick.AddListener (cars.OnStartGame);
 		cars.unlockButton.onClick.AddListener (cars.OnBuyCar);
@@ -107,8 +109,15 @@ public static class Scenes {
 		Add<Button> (stats.transform, "close").onClick.AddListener (stats.Hide);
 		stats.gameObject.SetActive (false);
 
-		Location (menu, "Location1", 4, 0, 0, PlayerPrefsExt.PrefKeys.Location1);
-		Location (menu, "Location2", 5, 2, 3000, PlayerPrefsExt.PrefKeys.Location2);
+		// The map: the locations show once Play has selected the car.
+		GameObject[] locations = {
+			Location (menu, "Location1", 4, 0, 0, PlayerPrefsExt.PrefKeys.Location1),
+			Location (menu, "Location2", 5, 2, 3000, PlayerPrefsExt.PrefKeys.Location2)
+		};
+		cars.playButton.onClick.AddListener (() => {
+			cars.gameObject.SetActive (false);
+			Array.ForEach (locations, location => location.SetActive (true));
+		});
 	}
 
 	static ToggleGroupExt Toggles(Transform parent, string name, string[] labels) {
@@ -117,12 +126,13 @@ public static class Scenes {
 		return group;
 	}
 
-	static void Location(Transform parent, string name, int level, int missionsNeeded, int cost, PlayerPrefsExt.PrefKeys unlockItem) {
+	static GameObject Location(Transform parent, string name, int level, int missionsNeeded, int cost, PlayerPrefsExt.PrefKeys unlockItem) {
 		LocationButton location = Fill (Add<LocationButton> (parent, name));
 		location.totalMissionsNeeded = missionsNeeded;
 		location.unlockCost = cost;
 		location.unlockItem = unlockItem;
 		location.gameObject.AddComponent<Button> ().onClick.AddListener (() => GameRoot.Loader.LoadLevel (level));
+		return Hidden (location);
 	}
 
 	static void World(string region) {
@@ -159,7 +169,10 @@ public static class Scenes {
 		pause.pauseGroup = Child (pause.transform, "PauseGroup");
 		Add<Button> (pause.pauseGroup.transform, "resume").onClick.AddListener (() => GameRoot.Game.UnpauseGame ());
 		pause.exitMissionButton = Add<Button> (pause.pauseGroup.transform, "exitMission").gameObject;
-		pause.exitMissionButton.GetComponent<Button> ().onClick.AddListener (() => GameRoot.Game.Missions.EndMission (false));
+		pause.exitMissionButton.GetComponent<Button> ().onClick.AddListener (() => {
+			GameRoot.Game.Missions.EndMission (false);
+			GameRoot.Game.UnpauseGame ();
+		});
 		pause.pauseGroup.SetActive (false);
 		pause.topPanel = Add<MenuPanel> (pause.transform, "TopPanel");
 		Hidden (pause.topPanel);
@@ -172,6 +185,7 @@ public static class Scenes {
 			toggle.paintType = paintType;
 			return toggle;
 		}).ToArray ();
+		garage.gameObject.AddComponent<ToggleGroupExt> ().toggles = garage.paintToggles.Select (toggle => toggle.GetComponent<Toggle> ()).ToArray ();
 		garage.picker = Fill (Add<ColorSliders> (garage.transform, "picker"));
 		Fill (garage);
 		Add<Button> (garage.transform, "buy").onClick.AddListener (garage.OnApplyColor);

@@ -20,17 +20,19 @@ public class PaintToggleButton : MonoBehaviour {
 		}
 	}
 	void OnEnable() {
-		// Only a selection counts. Switching off the previous toggle also fires, with false.
-		toggle.onValueChanged.AddListener (selected => {
-			if (selected) {
-				garageUIRef.HandlePaintTypeChanged (paintType);
-			}
-		});
+		toggle.onValueChanged.AddListener (OnToggleChanged);
 	}
 
 	void OnDisable() {
-		// The lambda can't be removed by reference, so all listeners are cleared.
-		toggle.onValueChanged.RemoveAllListeners ();
+		// Only this listener goes, so a toggle group's stays.
+		toggle.onValueChanged.RemoveListener (OnToggleChanged);
+	}
+
+	void OnToggleChanged(bool selected) {
+		// Only a selection counts. Switching off the previous toggle also fires, with false.
+		if (selected) {
+			garageUIRef.HandlePaintTypeChanged (paintType);
+		}
 	}
 
 	public void ActivateForPaint (PlayerData.PaintType activePaintType) {

@@ -36,12 +36,16 @@ public class JobTests {
 		Boot();
 		Assert.Equal("Super Sprint", Text("Menu/CarSelection/carNameLabel"));
 		Assert.True(Shown("Menu/CarSelection/Super"));
+		Assert.False(Shown("Menu/Location1"));
 		Run("click Menu/CarSelection/next", "click Menu/CarSelection/next", "click Menu/CarSelection/next");
 		Assert.True(Shown("Menu/CarSelection/specialCarMock"));
 		Run("click Menu/CarSelection/next");
 		Assert.Equal("Classic Coupe", Text("Menu/CarSelection/carNameLabel"));
 		Run("click Menu/CarSelection/prev", "click Menu/CarSelection/next", "click Menu/CarSelection/next");
-		Assert.Equal("2,000", Text("Menu/CarSelection/priceLabel"));
+		Assert.Equal("2,000", Text("Menu/CarSelection/unlockButton/priceLabel"));
+		Run("click Menu/CarSelection/next");
+		Assert.False(Shown("Menu/CarSelection/unlockButton/priceLabel"));
+		Run("click Menu/CarSelection/prev");
 		Run("click Menu/CarSelection/unlockButton");
 		Assert.Equal("Not enough money", Text("GameRoot/Message/label"));
 		Assert.Equal(0, Zero.globalStats.cashSpent);
@@ -127,6 +131,7 @@ public class JobTests {
 		Assert.Equal("00FFFFFF", ColorUtility.ToHtmlStringRGBA(GameRoot.Player.carPaint.color));
 		Assert.Equal("99FFFFFF", ColorUtility.ToHtmlStringRGBA(GameRoot.Player.carPaint.color2));
 		Run("toggle Hud/Garage/Gloss");
+		Assert.False(Find("Hud/Garage/Matte").GetComponent<Toggle>().isOn);
 		Assert.Equal("1,500", Text("Hud/Garage/priceLabel"));
 		Run("click Hud/Garage/buy");
 		Assert.Equal(500, Zero.money);
@@ -135,7 +140,9 @@ public class JobTests {
 		Assert.Equal(height, cam.position.y, 3);
 		Run("slide Hud/Garage/picker/hue 0", "send GameRoot EnterGarage Hud/Garage");
 		Assert.Equal(0.5f, Find("Hud/Garage/picker/hue").GetComponent<Slider>().value);
-		Run("toggle Hud/Garage/Chrome", "click Hud/Garage/exit");
+		Run("toggle Hud/Garage/Chrome");
+		Assert.False(Find("Hud/Garage/Gloss").GetComponent<Toggle>().isOn);
+		Run("click Hud/Garage/exit");
 		Assert.Equal(PlayerData.PaintType.Gloss, GameRoot.Player.carPaint.type);
 		Assert.False(GameRoot.Game.controlsLocked);
 	}
@@ -183,6 +190,8 @@ public class JobTests {
 		Assert.True(Shown("Hud/Pause/PauseGroup/exitMission"));
 		Run("click Hud/Pause/PauseGroup/exitMission");
 		Assert.True(Shown("Hud/Missions/FreeRoam"));
+		Assert.False(Shown("Hud/Pause/PauseGroup"));
+		Assert.Equal(1, Time.timeScale);
 	}
 
 	[Fact]
@@ -219,9 +228,9 @@ public class JobTests {
 		Assert.False(Shown("Hud/Missions/StartPanel"));
 		for (int play = 1; play <= 2; play++) {
 			Run("send GameRoot EnterMissionArea World/Chunk/TimeTrial", "click Hud/Missions/StartPanel/start");
-			Assert.True(Shown("Hud/Missions/TimeTrialHud") && !Shown("Hud/Missions/FreeRoam"));
+			Assert.True(Shown("Hud/Missions/TimeTrialHud") && !Shown("Hud/Missions/FreeRoam") && !Shown("Hud/Missions/StartPanel"));
 			Run("wait " + play, "send World/Chunk/TimeTrial CheckpointReached", "send World/Chunk/TimeTrial CheckpointReached", "send World/Chunk/TimeTrial CheckpointReached");
-			Assert.True(Shown("Hud/Missions/FreeRoam") && !Shown("Hud/Missions/TimeTrialHud"));
+			Assert.True(Shown("Hud/Missions/FreeRoam") && !Shown("Hud/Missions/TimeTrialHud") && !Shown("Hud/Missions/StartPanel"));
 			Assert.Equal("1,000", Text("GameRoot/rewardUI/amountLabel"));
 			Assert.Equal(1000 * play, Zero.money);
 		}
@@ -252,12 +261,13 @@ public class JobTests {
 		Assert.StartsWith("08 :", Text("Hud/Missions/ParkourHud/endTimer"));
 		Assert.True(Shown("Hud/Missions/ParkourHud/endTimer"));
 		Find("Hud/Missions/RacingHud").SetActive(true);
+		Run("wait 0.3");
 		Assert.False(Shown("Hud/Missions/RacingHud"));
 	}
 
 	[Fact]
 	public void ALocationOpensByMissionsOrByBuyingAndStaysOpen() {
-		Boot(() => PlayerPrefs.SetInt("Money", 1000));
+		Map(() => PlayerPrefs.SetInt("Money", 1000));
 		Assert.False(Shown("Menu/Location1/lockedOverlay"));
 		Assert.True(Shown("Menu/Location2/lockedOverlay"));
 		Assert.False(Find("Menu/Location2").GetComponent<Button>().interactable);
@@ -268,9 +278,9 @@ public class JobTests {
 		Run("click Menu/Location2/unlockButton");
 		Assert.Equal(0, Zero.money);
 		Assert.False(Shown("Menu/Location2/lockedOverlay"));
-		Boot(keepPrefs: true);
+		Map(keepPrefs: true);
 		Assert.True(Find("Menu/Location2").GetComponent<Button>().interactable);
-		Boot(() => PlayerPrefs.SetInt("MissionsComplete", 2));
+		Map(() => PlayerPrefs.SetInt("MissionsComplete", 2));
 		Assert.False(Shown("Menu/Location2/unlockButton"));
 	}
 
@@ -355,7 +365,7 @@ public class JobTests {
 		loader.onLevelLoadingStarted += level => events.Add("started " + level);
 		loader.onLevelLoadingDone += level => events.Add("done " + level);
 		loader.LoadLevel(5);
-		Assert.True(loader.loaderOverlay.gameObject.activeSelf);
+		Assert.True(loader.loaderOverlay.gameObject.activeSelf && loader.isLoading);
 		Assert.Equal("DesertLoading", loader.loadingTextureContainer.texture.name);
 		Run("wait 0.3");
 		Assert.False(loader.loaderOverlay.gameObject.activeSelf);

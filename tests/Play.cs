@@ -17,11 +17,16 @@ public static class Play {
 		Host.Boot();
 	}
 
-	/// <summary>Boots, picks the free car and drives into the first world level.</summary>
+	/// <summary>Boots at the free car and plays it, which opens the map.</summary>
+	public static void Map(Action prefs = null, bool keepPrefs = false) {
+		Boot(() => { PlayerPrefs.SetInt("LastCar", 0); if (prefs != null) prefs(); }, keepPrefs);
+		Run("click Menu/CarSelection/playButton");
+	}
+
+	/// <summary>Plays the free car in the first world level.</summary>
 	public static void World(Action prefs = null) {
-		Boot(prefs);
-		for (int i = 0; i < 5; i++) Run("click Menu/CarSelection/prev");
-		Run("click Menu/CarSelection/playButton", "click Menu/Location1", "wait 0.5");
+		Map(prefs);
+		Run("click Menu/Location1", "wait 0.5");
 	}
 
 	public static void Run(params string[] commands) {

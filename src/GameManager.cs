@@ -18,6 +18,7 @@ public class GameManager : MonoBehaviour
 	public GameplayStates gameState {get; private set;}
 
 	private bool gameStarted;
+	private GameplayStates stateBeforeAppPause;
 	private GameplayExtension[] extensions = new GameplayExtension[0];
 
 	//non-critical references
@@ -146,17 +147,20 @@ public class GameManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The app going to background or returning drives the game's own pause.
+	/// The app going to background or returning drives the game's own pause. Returning keeps a
+	/// pause the player made and the state the game had before.
 	/// </summary>
 	void OnApplicationPause(bool paused)
 	{
 		if (paused)
 		{
+			stateBeforeAppPause = gameState;
 			PauseGame();
 		}
-		else
+		else if (stateBeforeAppPause != GameplayStates.Paused)
 		{
 			UnpauseGame();
+			gameState = stateBeforeAppPause;
 		}
 	}
 

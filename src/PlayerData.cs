@@ -76,6 +76,7 @@ public class PlayerData
 		paint.type = (PaintType)PlayerPrefsExt.Get<int>(dataPrefix+"_paintType", (int)paint.type);
 
 		unlocked = PlayerPrefsExt.Get<bool>(dataPrefix+"_unlocked", false);
+		playerAbilities = PlayerPrefsExt.GetEnumArray<PlayerAbilities>(dataPrefix+"_abilities", playerAbilities);
 		// A car with no unlock condition counts as unlocked, whatever was saved.
 		if (unlockType == UnlockType.None && unlockingPickup == ZeroCarExtension.PickupGroupType.NULL)
 			unlocked = true;
@@ -104,6 +105,7 @@ public class PlayerData
 		PlayerPrefsExt.Set(dataPrefix+"_paintType", (int)paint.type);
 
 		PlayerPrefsExt.Set(dataPrefix+"_unlocked", unlocked);
+		PlayerPrefsExt.SetEnumArray<PlayerAbilities>(dataPrefix+"_abilities", playerAbilities);
 
 		currentStats.Save (dataPrefix);
 		
@@ -219,7 +221,7 @@ public class PlayerData
 
 	/// <summary>
 	/// Stats.Reset leaves the cash and packet counters alone. Unlocked and paint are saved
-	/// unchanged, and abilities go back to a single Nothing.
+	/// unchanged, and abilities go back to a single Nothing, saved too.
 	/// </summary>
 	public void Reset()
 	{

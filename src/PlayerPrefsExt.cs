@@ -81,6 +81,11 @@ public static class PlayerPrefsExt {
 		Set<string> (key, string.Join (",", System.Array.ConvertAll (values, v => System.Convert.ToInt32 (v))));
 	}
 
+	public static T[] GetEnumArray<T>(string key, T[] defaultValue) {
+		string value = Get<string> (key, null);
+		return value == null ? defaultValue : System.Array.ConvertAll (value.Split (new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries), v => (T)System.Enum.ToObject (typeof(T), int.Parse (v)));
+	}
+
 	public static void StartBatchEditing() {
 		batchDepth++;
 	}

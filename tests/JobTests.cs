@@ -161,6 +161,9 @@ public class JobTests {
 		Zero.AddMoney(100);
 		Run("pause", "resume");
 		Assert.Equal(GameManager.GameplayStates.Started, game.gameState);
+		Run("click Hud/PauseButton", "pause", "resume");
+		Assert.Equal(GameManager.GameplayStates.Paused, game.gameState);
+		Run("click Hud/Pause/PauseGroup/resume");
 		bool locked = false;
 		game.onControlsLocked += flag => locked = flag;
 		game.LockControls();
@@ -168,7 +171,8 @@ public class JobTests {
 		Assert.Null(game.GetExtension<GameplayExtension>());
 		Run("send GameRoot EnterMissionArea World/Chunk/TimeTrial", "click Hud/Missions/StartPanel/start");
 		game.EndGame(GameManager.EndGameType.Default);
-		Assert.Equal(GameManager.GameplayStates.Ended, game.gameState);
+		Run("pause", "resume");
+		Assert.True(game.gameEnded);
 		Assert.Null(game.Missions.activeMission);
 		Zero.AddMoney(50);
 		Run("quit");

@@ -32,6 +32,9 @@ public class RuleTests {
 		car.AddAbility(PlayerData.PlayerAbilities.VehicleBox1);
 		Assert.Equal(2, car.playerAbilities.Length);
 		Assert.Equal("0,1", PlayerPrefs.GetString("Default_abilities"));
+		PlayerData loaded = new PlayerData { paint = new PlayerData.Paint() };
+		loaded.LoadData();
+		Assert.True(loaded.HasAbility(PlayerData.PlayerAbilities.VehicleBox1));
 		car.AddXP(300);
 		car.currentStats.cashEarned = 50;
 		car.currentStats.bestDrift = 9;
@@ -40,6 +43,8 @@ public class RuleTests {
 		Assert.Equal(50, car.currentStats.cashEarned);
 		Assert.Equal(0, car.currentStats.bestDrift);
 		Assert.False(car.HasAbility(PlayerData.PlayerAbilities.VehicleBox1));
+		loaded.LoadData();
+		Assert.False(loaded.HasAbility(PlayerData.PlayerAbilities.VehicleBox1));
 	}
 
 	[Fact]

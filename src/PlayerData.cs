@@ -76,10 +76,11 @@ public class PlayerData
 		paint.type = (PaintType)PlayerPrefsExt.Get<int>(dataPrefix+"_paintType", (int)paint.type);
 
 		unlocked = PlayerPrefsExt.Get<bool>(dataPrefix+"_unlocked", false);
-		playerAbilities = PlayerPrefsExt.GetEnumArray<PlayerAbilities>(dataPrefix+"_abilities", playerAbilities);
 		// A car with no unlock condition counts as unlocked, whatever was saved.
 		if (unlockType == UnlockType.None && unlockingPickup == ZeroCarExtension.PickupGroupType.NULL)
 			unlocked = true;
+
+		playerAbilities = PlayerPrefsExt.GetEnumArray<PlayerAbilities>(dataPrefix+"_abilities", playerAbilities);
 
 
 		// Must run after xp is loaded.

@@ -35,7 +35,7 @@ public class PlayerData
 			int	nextLevelMinXp	= GetXPPerLevel(level);
 			int currLevelMinXp	= GetXPPerLevel(level-1);
 
-			return (float)(xp - currLevelMinXp) / (float)(nextLevelMinXp - currLevelMinXp);
+			return (float)(xp - currLevelMinXp) / (nextLevelMinXp - currLevelMinXp);
 		}
 	}
 
@@ -166,7 +166,7 @@ public class PlayerData
 			int maxConfigXp 	= Config.LevelXP[maxLevels-1];
 			int maxLevelXpIncr	= maxConfigXp - Config.LevelXP[maxLevels-2];
 
-			level = Mathf.FloorToInt((float)((xp - maxConfigXp) / maxLevelXpIncr)) + (maxLevels);
+			level = Mathf.FloorToInt((xp - maxConfigXp) / maxLevelXpIncr) + maxLevels;
 		}
 
 		level = level >= 30? 29 : level;
@@ -216,7 +216,7 @@ public class PlayerData
 			int maxLevelXpIncr	= maxConfigXp - Config.LevelXP[maxLevels-2];
 
 			//figure out the levels beyond the cap xp and multiply its increment
-			return maxConfigXp + ((level + 1 - (maxLevels)) * maxLevelXpIncr);
+			return maxConfigXp + ((level + 1 - maxLevels) * maxLevelXpIncr);
 		}
 	}
 

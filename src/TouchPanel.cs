@@ -48,10 +48,10 @@ public class TouchPanel : Graphic, IPointerUpHandler, IPointerDownHandler {
 			// Offset from the press point, scaled by half the screen: a 480 px drag on a 1920 px
 			// wide screen gives 0.5.
 			touchDelta = p - touchPoint;
-			touchDelta.x = (float)touchDelta.x / (Screen.width / 2);
-			touchDelta.y = (float)touchDelta.y / (Screen.height / 2);
+			touchDelta.x = touchDelta.x / (Screen.width / 2);
+			touchDelta.y = touchDelta.y / (Screen.height / 2);
 		} else {
-			touchDelta = Vector3.zero;
+			touchDelta = Vector2.zero;
 		}
 
         VirtualInput.SetAxis(horizontalAxis, touchDelta.x);
